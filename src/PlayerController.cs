@@ -145,7 +145,7 @@ public class PlayerController : MonoBehaviour
         isAttacking = true;
 
         // Only an idle weapon starts a swing, though isAttacking is set on every press.
-        if (GetComponent<WeaponManager>().swingState == Enums.SwingState.Idle)
+        if (GetComponent<WeaponManager>().swingState == Enums.SwingState.notSwinging)
         {
             transform.Find("Rigify_craftshooter").GetComponent<Animator>().SetBool("Attacking", true);
             GetComponent<WeaponManager>().swingState = Enums.SwingState.PreSwing;
