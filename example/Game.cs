@@ -71,6 +71,8 @@ public static class Game
             Console.WriteLine($"text {text.gameObject.name}: {text.text}");
         foreach (var fighter in UnityEngine.Object.FindObjectsOfType<PlayerController>())
             Console.WriteLine($"{fighter.gameObject.name} at {fighter.transform.position} facing {fighter.transform.rotation.eulerAngles.y:F0} health {fighter.Health} weapons {string.Join(", ", fighter.GetComponent<WeaponManager>().WeaponList)}");
+        foreach (var weapon in UnityEngine.Object.FindObjectsOfType<Weapon>().Where(w => w.Player == null))
+            Console.WriteLine($"weapon {weapon.gameObject.name} on the floor at {weapon.transform.position}");
         if (Camera.main) Console.WriteLine("camera at " + Camera.main.transform.position);
         foreach (var box in GUI.boxes) Console.WriteLine("health bar box " + box);
         foreach (var source in UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying))
