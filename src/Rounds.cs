@@ -49,12 +49,25 @@ public class Rounds : MonoBehaviour
     public bool isWinner;
 
 
+    /// <summary>
+    /// Looks the fighters up itself, since beginRound calls it before its own lookup in the new scene.
+    /// </summary>
     public void lockPlayers()
     {
+        getPlayers();
+        setPlayersEnabled(false);
     }
 
     public void unlockPlayers()
     {
+        setPlayersEnabled(true);
+    }
+
+    // A destroyed fighter is skipped, as unlockPlayers keeps running after a death.
+    void setPlayersEnabled(bool enabled)
+    {
+        if (Player1) { Player1.GetComponent<PlayerController>().enabled = enabled; }
+        if (Player2) { Player2.GetComponent<PlayerController>().enabled = enabled; }
     }
 
     public void getPlayers() // step 1
@@ -159,6 +172,7 @@ public class Rounds : MonoBehaviour
         // Requires a MainCamera-tagged object with an ActionShot component and a player named
         // Player1 or Player2 in the scene.
         GameObject.FindGameObjectWithTag("MainCamera").GetComponent<ActionShot>().StartActionShot(GameObject.Find("Player"+winner.ToString()));
+        GameObject.FindGameObjectWithTag("Arena").GetComponent<AudienceSound>().PlayWin();
 
         // Raising isWinner here lets Update send everyone back to the menu once the Timer runs
         // out.
