@@ -61,6 +61,13 @@ public class PlayerController : MonoBehaviour
             this.gameObject.name = "Player" + 1;
             PlayerNumber = 1;
         }
+        ShowHealth();
+    }
+
+    // Hands the health on to the arena's health bars.
+    void ShowHealth()
+    {
+        GameObject.Find("Health Bars").GetComponent<PlayerHealthBars>().setPlayerHealth(PlayerNumber, Health);
     }
 
     // Update is called once per frame
@@ -163,6 +170,7 @@ public class PlayerController : MonoBehaviour
         if (!isHit && !isDodge)
         {
             Health -= damage;
+            ShowHealth();
             if (Health <= 0)
             {
                 //HANDLE DEATH

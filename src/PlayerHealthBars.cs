@@ -22,7 +22,9 @@ public class PlayerHealthBars : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        // Player one's bar stands at the top left, player two's at the top right.
+        p1Pos = new Vector2(10f, 10f);
+        p2Pos = new Vector2(Screen.width - size.x - 10f, 10f);
     }
 
     // Update is called once per frame

@@ -35,6 +35,7 @@ public class RoundTests
         }
         Game.Wait(0.1f);
         Assert.Equal("Game Over", Text("RoundText"));
+        Assert.Equal(3, GUI.boxes.Count);
         Assert.Contains("Arena plays Crowd Win", output.ToString());
         Assert.False(GameObject.Find("Camera Container").GetComponent<CameraController>().enabled);
         Game.Wait(3.5f);
