@@ -13,6 +13,8 @@ using UnityEngine.UI;
 
 public static class Game
 {
+    static readonly string[] Icons = { "P1KeyboardIcon", "P1ControllerIcon", "P2KeyboardIcon", "P2ControllerIcon" };
+
     public static void Main()
     {
         Start();
@@ -67,6 +69,8 @@ public static class Game
     static void Show()
     {
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
+        foreach (string icon in Icons.Where(icon => GameObject.Find(icon)))
+            Console.WriteLine("icon shown " + icon);
         foreach (var text in UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI>())
             Console.WriteLine($"text {text.gameObject.name}: {text.text}");
         foreach (var fighter in UnityEngine.Object.FindObjectsOfType<PlayerController>())
@@ -100,7 +104,7 @@ public static class Game
         quit.AddComponent<Button>().onClick.AddListener(quit.AddComponent<MainMenu>().QuitGame);
         var detection = Make("InputDetection");
         detection.AddComponent<InputDetection>();
-        foreach (string icon in new[] { "P1KeyboardIcon", "P1ControllerIcon", "P2KeyboardIcon", "P2ControllerIcon" })
+        foreach (string icon in Icons)
             Make(icon, detection.transform).SetActive(false);
         Music();
     }

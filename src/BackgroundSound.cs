@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class BackgroundSound : MonoBehaviour
 {
@@ -12,7 +13,7 @@ public class BackgroundSound : MonoBehaviour
     // Generic Audio things Start is called before the first frame update
     void Start()
     {
-      
+        Play(SceneManager.GetActiveScene().name);
     }
 
     // Update is called once per frame

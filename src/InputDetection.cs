@@ -35,6 +35,15 @@ public class InputDetection : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Player two listens only once player one has a device, so one press claims one player.
+        if (!P1inputAssigned)
+        {
+            AssignPlayerOne();
+        }
+        else
+        {
+            AssignPlayerTwo();
+        }
     }
 
 
