@@ -51,12 +51,12 @@ namespace UnityEngine
         {
             Input.NextFrame();
             if (sceneDue is int index) Load(index);
-            Each(c => { c.started = true; Call(c, "Start"); }, starting: true);
-            Each(c => Call(c, "FixedUpdate"));
+            Each(c => !c.started, c => { c.started = true; Call(c, "Start"); });
+            Each(c => c.started, c => Call(c, "FixedUpdate"));
             Physics();
-            Each(c => Call(c, "Update"));
+            Each(c => c.started, c => Call(c, "Update"));
             GUI.NewFrame();
-            Each(c => Call(c, "OnGUI"));
+            Each(c => c.started, c => Call(c, "OnGUI"));
             foreach (var d in doomed.Where(d => d.at <= Time.time).ToArray())
             {
                 doomed.Remove(d);
@@ -65,10 +65,11 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
         }
 
-        static void Each(Action<Behaviour> call, bool starting = false)
+        /// <summary>Calls each enabled behaviour of the active objects that the test lets through.</summary>
+        static void Each(Func<Behaviour, bool> when, Action<Behaviour> call)
         {
             foreach (var c in objects.ToArray().SelectMany(g => g.components.OfType<Behaviour>()).ToArray())
-                if (!c.destroyed && c.gameObject.activeInHierarchy && c.enabled && c.started != starting) call(c);
+                if (!c.destroyed && c.gameObject.activeInHierarchy && c.enabled && when(c)) call(c);
         }
 
         static void Load(int index)
