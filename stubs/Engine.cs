@@ -68,7 +68,7 @@ namespace UnityEngine
         /// <summary>Calls each enabled behaviour of the active objects that the test lets through.</summary>
         static void Each(Func<Behaviour, bool> when, Action<Behaviour> call)
         {
-            foreach (var c in objects.ToArray().SelectMany(g => g.components.OfType<Behaviour>()).ToArray())
+            foreach (var c in objects.SelectMany(g => g.components.OfType<Behaviour>()).ToArray())
                 if (!c.destroyed && c.gameObject.activeInHierarchy && c.enabled && when(c)) call(c);
         }
 
@@ -109,13 +109,13 @@ namespace UnityEngine
 
         internal static GameObject Copy(GameObject original, Transform parent)
         {
-            var go = new GameObject(parent == null ? original.name + "(Clone)" : original.name) { tag = original.tag };
+            var go = new GameObject(original.name) { tag = original.tag };
             go.SetActive(original.activeSelf);
             go.transform.parent = parent;
             go.transform.localPosition = original.transform.localPosition;
             go.transform.localRotation = original.transform.localRotation;
             foreach (var c in original.components.Where(c => !(c is Transform))) c.CopyTo(go);
-            foreach (var child in original.transform.children) Copy(child.gameObject, go.transform).name = child.gameObject.name;
+            foreach (var child in original.transform.children) Copy(child.gameObject, go.transform);
             return go;
         }
 

@@ -20,11 +20,18 @@ namespace UnityEngine
 
         public static void DontDestroyOnLoad(Object target) => ((GameObject)target).transform.root.gameObject.kept = true;
 
-        public static GameObject Instantiate(GameObject original, Transform parent = null) => Engine.Wake(Engine.Copy(original, parent));
+        /// <summary>A copy with no parent is named as a clone; one under a parent keeps the name.</summary>
+        public static GameObject Instantiate(GameObject original, Transform parent = null)
+        {
+            var copy = Engine.Copy(original, parent);
+            if (parent == null) copy.name += "(Clone)";
+            return Engine.Wake(copy);
+        }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var copy = Engine.Copy(original, null);
+            copy.name += "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             return Engine.Wake(copy);

@@ -1,16 +1,14 @@
 using System;
 using System.IO;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static Play;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class MenuTests
 {
-    static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
-
     [Fact]
     public void PlayStartsRoundOneInArenaOneAndKeepsTheGameManager()
     {

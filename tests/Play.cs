@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using TMPro;
 using UnityEngine;
 
 /// <summary>Starts the program as a player does and looks up what the tests read.</summary>
@@ -17,6 +18,8 @@ static class Play
     public static T Of<T>(int number) => Fighter(number).GetComponent<T>();
     public static Animator Animator(int number) => Fighter(number).transform.Find("Rigify_craftshooter").GetComponent<Animator>();
     public static GameObject Prefab(int index) => GameObject.Find("Main Camera").GetComponent<WeaponCreator>().Weapons[index];
+
+    public static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
 
     public static StringWriter Output()
     {

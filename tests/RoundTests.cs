@@ -1,4 +1,3 @@
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -6,8 +5,6 @@ using static Play;
 
 public class RoundTests
 {
-    static string Text(string name) => GameObject.Find(name).GetComponent<TextMeshProUGUI>().text;
-
     [Fact]
     public void ADeathGivesTheOtherFighterTheRoundAndLoadsTheNextArena()
     {
