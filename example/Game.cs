@@ -205,7 +205,6 @@ public static class Game
         body.size = new Vector3(0.8f, 2, 0.8f);
         var controller = fighter.AddComponent<PlayerController>();
         controller.Health = 100;
-        controller.turnSpeed = Mathf.Rad2Deg;
         var weapons = fighter.AddComponent<WeaponManager>();
         weapons.swingAngle = 90;
         weapons.swingSpeed = 0.3f;

@@ -56,9 +56,13 @@ public class CameraController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Players are looked up by name every frame, so a destroyed fighter makes the next lookup
-        // return null.
+        // Players are looked up by name every frame; while a destroyed fighter is missing, the
+        // camera holds still.
         SetPlayers();
+        if (_PlayerOne == null || _PlayerTwo == null)
+        {
+            return;
+        }
 
         // Both targets are shifted by the same Z offset, so the midpoint and screen checks use the
         // shifted points.
@@ -131,8 +135,8 @@ public class CameraController : MonoBehaviour
 
     public void SetPlayers()
     {
-        _PlayerOne = GameObject.Find("Player1").gameObject;
-        _PlayerTwo = GameObject.Find("Player2").gameObject;
+        _PlayerOne = GameObject.Find("Player1");
+        _PlayerTwo = GameObject.Find("Player2");
     }
 
 }

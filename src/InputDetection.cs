@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Lets each player claim a device by pressing F on keyboard or the Joystick5 button, showing the
+/// Lets each player claim a device by pressing F on keyboard or joystick button 5, showing the
 /// matching icon.
 /// </summary>
 public class InputDetection : MonoBehaviour
@@ -64,7 +64,7 @@ public class InputDetection : MonoBehaviour
                 return;
             }
 
-            if (Input.GetKeyDown("Joystick5"))
+            if (Input.GetKeyDown(KeyCode.JoystickButton5))
             {
                 P1InputDevice = "controller";
                 p1ControllerIcon.SetActive(true);
@@ -91,7 +91,7 @@ public class InputDetection : MonoBehaviour
                 return;
             }
 
-            if (Input.GetKeyDown("Joystick5"))
+            if (Input.GetKeyDown(KeyCode.JoystickButton5))
             {
                 P2InputDevice = "controller";
                 p2ControllerIcon.SetActive(true);

@@ -111,12 +111,15 @@ public class PlayerController : MonoBehaviour
             RotateMove();
         }
 
-        // Fall speed keeps building each frame and is never reset, so the downward push grows over
-        // time.
+        // Fall speed builds each frame in the air and starts again from rest on the ground.
         fallSpeed += gravity * Time.deltaTime;
         moveDirection = new Vector3(0, -fallSpeed, 0);
 
         GetComponent<CharacterController>().Move(moveDirection * Time.deltaTime);
+        if (GetComponent<CharacterController>().isGrounded)
+        {
+            fallSpeed = 0;
+        }
         // Speed fed to the animator is the larger stick axis, in 0..1 for typical stick input.
         transform.Find("Rigify_craftshooter").GetComponent<Animator>().SetFloat("Speed", Mathf.Max(Mathf.Abs(i_movement.x), Mathf.Abs(i_movement.y)));
     }
@@ -134,10 +137,10 @@ public class PlayerController : MonoBehaviour
 
     void RotateMove()
     {
-        // Atan2 gives radians, which are then multiplied by turnSpeed and used as Euler degrees.
+        // Atan2 gives radians, which are turned into the Euler degrees that face the stick.
         float angle = Mathf.Atan2(i_rotation.y, i_rotation.x);
         rotationMove = new Vector3(0, -angle, 0);
-        rotationMove = rotationMove * turnSpeed;
+        rotationMove = rotationMove * Mathf.Rad2Deg;
 
         transform.rotation = Quaternion.Euler(rotationMove);
     }

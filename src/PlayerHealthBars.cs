@@ -37,10 +37,9 @@ public class PlayerHealthBars : MonoBehaviour
         GUI.BeginGroup(new Rect(p1Pos.x, p1Pos.y, size.x, size.y));
 
         GUI.Box(new Rect(0f, 0f, size.x, size.y), HealthContainer);
-        // The inner group width scales by raw health, so health 1 fills the full 60 pixels and
-        // larger values overflow the outer group, which clips them.
-        GUI.BeginGroup(new Rect(0, 0, size.x * player1Health, size.y));
-        GUI.Box(new Rect(0f, 0f, size.x, size.y), HealthContainer);
+        // The inner group width is the share of 100 health left, so 50 health fills half the bar.
+        GUI.BeginGroup(new Rect(0, 0, size.x * player1Health / 100f, size.y));
+        GUI.Box(new Rect(0f, 0f, size.x, size.y), HealthBar);
         GUI.EndGroup();
 
         GUI.EndGroup();
@@ -48,8 +47,8 @@ public class PlayerHealthBars : MonoBehaviour
         GUI.BeginGroup(new Rect(p2Pos.x, p2Pos.y, size.x, size.y));
 
         GUI.Box(new Rect(0f, 0f, size.x, size.y), HealthContainer);
-        GUI.BeginGroup(new Rect(0, 0, size.x * player2Health, size.y));
-        GUI.Box(new Rect(0f, 0f, size.x, size.y), HealthContainer);
+        GUI.BeginGroup(new Rect(0, 0, size.x * player2Health / 100f, size.y));
+        GUI.Box(new Rect(0f, 0f, size.x, size.y), HealthBar);
         GUI.EndGroup();
 
         GUI.EndGroup();

@@ -56,9 +56,8 @@ public class WeaponManager : MonoBehaviour
 
     public void AddWeapon(GameObject weapon)
     {
-        // The int upper bound is excluded, so slot runs from 1 to total - 1; with only one free
-        // slot in total, Range(1, 1) returns 1.
-        int slot = Random.Range(1, getFreeSlots());
+        // The int upper bound is excluded, so total + 1 lets slot run from 1 to total.
+        int slot = Random.Range(1, getFreeSlots() + 1);
         
         // Works on a snapshot because WeaponList is added to inside the loop.
         foreach(GameObject wep in WeaponList.ToArray())
@@ -155,6 +154,8 @@ public class WeaponManager : MonoBehaviour
         // The copy is parented to the host weapon, so it follows the host's swing.
         GameObject NewWeapon = Instantiate(weapon, parent.transform);
         NewWeapon.GetComponent<Weapon>().Player = gameObject;
+        // A weapon caught while still dropping stops falling once it is mounted.
+        NewWeapon.GetComponent<Weapon>().isFalling = false;
         NewWeapon.transform.position = parent.transform.position;
         if (slot == 1)
         {

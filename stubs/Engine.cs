@@ -174,7 +174,7 @@ namespace UnityEngine
         public static float deltaTime => 0.02f;
     }
 
-    public enum KeyCode { F }
+    public enum KeyCode { F, JoystickButton5 }
 
     public static class Input
     {

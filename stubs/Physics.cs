@@ -21,10 +21,14 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
+        /// <summary>Whether the last move reached the floor.</summary>
+        public bool isGrounded { get; private set; }
+
         /// <summary>Shifts the object, stopping at the floor y = 0.</summary>
         public void Move(Vector3 motion)
         {
             Vector3 p = transform.position + motion;
+            isGrounded = p.y <= 0;
             p.y = Math.Max(p.y, 0);
             transform.position = p;
         }

@@ -14,7 +14,7 @@ public class MusicAndDeviceTests
         Game.Do("key F");
         Assert.True(GameObject.Find("P1KeyboardIcon"));
         Assert.False(GameObject.Find("P2KeyboardIcon"));
-        Game.Do("key Joystick5");
+        Game.Do("key JoystickButton5");
         Game.Do("key F");
         Assert.True(GameObject.Find("P2ControllerIcon"));
         Assert.False(GameObject.Find("P2KeyboardIcon"));

@@ -31,9 +31,12 @@ public class ViewTests
     }
 
     [Fact]
-    public void EachFighterHandsItsHealthToItsOwnBarWhenTheRoundStarts()
+    public void EachFighterHandsItsHealthToItsOwnBarWhichFillsByWhatIsLeft()
     {
         Round();
         Assert.Equal(new[] { new Rect(10, 10, 60, 20), new Rect(10, 10, 60, 20), new Rect(1850, 10, 60, 20), new Rect(1850, 10, 60, 20) }, GUI.boxes);
+        Of<PlayerController>(2).HitCharacter(25);
+        Game.Wait(0);
+        Assert.Equal(new Rect(1850, 10, 45, 20), GUI.boxes[3]);
     }
 }

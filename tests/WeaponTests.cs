@@ -31,7 +31,7 @@ public class WeaponTests
     }
 
     [Fact]
-    public void WalkingIntoAWeaponMountsACopyOnTheRigButAnOwnedOneStaysWithItsOwner()
+    public void WalkingIntoAWeaponMountsACopyOnTheRigEvenWhileItFallsButAnOwnedOneStaysWithItsOwner()
     {
         Round();
         var weapon = Object.Instantiate(Prefab(0));
@@ -46,7 +46,7 @@ public class WeaponTests
         Assert.Same(Fighter(1), mounted.Player);
         Assert.Same(rig.BaseWeapon.transform, mounted.transform.parent);
         Assert.Equal(2, host.FreeSlots);
-        Assert.Contains(mounted.gameObject, new[] { host.WepLocation1, host.WepLocation2 });
+        Assert.Contains(mounted.gameObject, new[] { host.WepLocation1, host.WepLocation2, host.WepLocation3 });
         Game.Do("move Player1 0 -1");
         Game.Wait(0.3f);
         Game.Do("move Player1 1 0");
@@ -54,6 +54,13 @@ public class WeaponTests
         Assert.Equal(7, Fighter(1).transform.position.x, 1);
         Assert.Equal(2, rig.WeaponList.Count);
         Assert.Single(Of<WeaponManager>(2).WeaponList);
+        var falling = Object.Instantiate(Prefab(0));
+        falling.GetComponent<Weapon>().isFalling = true;
+        falling.transform.position = new Vector3(5, 3, 0);
+        Game.Wait(0.1f);
+        var caught = Of<WeaponManager>(2).WeaponList[1].transform;
+        Game.Wait(0.2f);
+        Assert.Equal(0, caught.localPosition.y, 3);
     }
 
     [Fact]
@@ -68,15 +75,15 @@ public class WeaponTests
             rig.AddWeapon(Object.Instantiate(Prefab(0)));
             return rig.WeaponList.Last().GetComponent<Weapon>();
         }
-        var second = Add(2, 3);
+        var second = Add(2, 4);
         Assert.Same(second.gameObject, host.WepLocation2);
         Assert.Equal(host.RigPoint2.x, second.transform.localPosition.x, 3);
-        var first = Add(1, 5);
+        var first = Add(1, 6);
         Assert.Same(first.gameObject, host.WepLocation1);
         Assert.Equal(host.RigPoint1.x, first.transform.localPosition.x, 3);
-        var onSecond = Add(2, 7);
+        var onSecond = Add(2, 8);
         Assert.Same(onSecond.gameObject, second.WepLocation1);
-        var third = Add(3, 9);
+        var third = Add(3, 10);
         Assert.Same(third.gameObject, second.WepLocation3);
         Assert.Equal(new[] { 1, 1, 3, 3, 3 }, rig.WeaponList.Select(w => w.GetComponent<Weapon>().FreeSlots));
         second.DestroyWeapon();
