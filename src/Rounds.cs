@@ -70,7 +70,7 @@ public class Rounds : MonoBehaviour
         if (Player2) { Player2.GetComponent<PlayerController>().enabled = enabled; }
     }
 
-    public void getPlayers() // step 1
+    public void getPlayers()
     {
         //finds players in scene and stores for later info
         Player1 = GameObject.Find("Player1");
@@ -205,7 +205,7 @@ public class Rounds : MonoBehaviour
     /// <summary>
     /// Both scene arguments go unused; it reacts to any scene change once a game has started.
     /// </summary>
-    public void changedScene(UnityEngine.SceneManagement.Scene a, UnityEngine.SceneManagement.Scene b)
+    public void changedScene(Scene a, Scene b)
     {
         if (StartingGame)
         {
@@ -301,7 +301,7 @@ public class Rounds : MonoBehaviour
          getPlayers();
 
 
-        if (Player1.gameObject.name!=loserName)
+        if (Player1.name!=loserName)
         {
             endRound(1);
         }
