@@ -48,17 +48,17 @@ public class PlayerController : MonoBehaviour
     {
         if (GameObject.Find("Player1"))
         {
-            this.gameObject.name = "Player" + 2;
+            this.gameObject.name = "Player2";
             PlayerNumber = 2;
         }
         else if (GameObject.Find("Player2"))
         {
-            this.gameObject.name = "Player" + 1;
+            this.gameObject.name = "Player1";
             PlayerNumber = 1;
         }
         else
         {
-            this.gameObject.name = "Player" + 1;
+            this.gameObject.name = "Player1";
             PlayerNumber = 1;
         }
         ShowHealth();

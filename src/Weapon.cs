@@ -72,7 +72,7 @@ public class Weapon : MonoBehaviour
     {
         // Automatic ranged weapons fire repeatedly for the whole Swinging phase, on top of the
         // single Shoot sent during the swing.
-        if (!(Player == null) && Player.GetComponent<WeaponManager>().swingState == Enums.SwingState.Swinging
+        if (Player != null && Player.GetComponent<WeaponManager>().swingState == Enums.SwingState.Swinging
             && isRanged && isAutomatic)
         {
             // Inside FixedUpdate, Time.deltaTime returns the fixed step, so fireSpeed is measured

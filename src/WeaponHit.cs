@@ -22,10 +22,10 @@ public class WeaponHit : MonoBehaviour
     {
         if (collision.gameObject.tag == "Player")
         {
-            if (!(transform.parent.GetComponent<Weapon>().Player == null))
+            if (transform.parent.GetComponent<Weapon>().Player != null)
             {
                 // Skips the owner so a player's own weapons never hit them.
-                if (!(transform.parent.GetComponent<Weapon>().Player == collision.gameObject))
+                if (transform.parent.GetComponent<Weapon>().Player != collision.gameObject)
                 {
                     transform.parent.GetComponent<Weapon>().ApplyDamage(collision.gameObject);
                 }
