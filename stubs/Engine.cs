@@ -189,8 +189,7 @@ namespace UnityEngine
             pressed = new HashSet<string>();
         }
 
-        public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
-        public static bool GetKeyDown(string name) => down.Contains(name);
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
     }
 
     public static class Application
